@@ -1,0 +1,20 @@
+using System.Drawing;
+
+namespace Ralveto.Imaging
+{
+    /// <summary>
+    /// Image whose pixel values are colours, as Color.ToArgb gives them.
+    /// </summary>
+    public class ColorImage : RawImage
+    {
+        public ColorImage(int[,] pixels)
+            : base(pixels, 24)
+        {
+        }
+
+        protected override Color ToColor(int value)
+        {
+            return Color.FromArgb(value);
+        }
+    }
+}
