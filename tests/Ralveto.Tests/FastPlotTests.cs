@@ -81,5 +81,38 @@ namespace Ralveto.Tests
 
             Assert.Equal(new PointF(30, 3), clicked.Location);
         }
+
+        [Fact]
+        public void NoReadoutIsDrawnWhileItIsOff()
+        {
+            var plot = PlotOfData();
+
+            using (var before = plot.RenderToBitmap())
+            {
+                ControlEvents.Raise(plot, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 300, 200, 0));
+                using (var after = plot.RenderToBitmap())
+                {
+                    Assert.False(ControlEvents.Differ(before, after));
+                }
+            }
+        }
+
+        [Fact]
+        public void AClickBeforeAnyReadoutReportsZero()
+        {
+            var plot = PlotOfData();
+            MouseDownCoordinatesEventArgs clicked = null;
+            plot.MouseDownCoordinates += (s, e) => clicked = e;
+
+            ControlEvents.Raise(plot, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 300, 200, 0));
+
+            Assert.Equal(PointF.Empty, clicked.Location);
+        }
+
+        [Fact]
+        public void TheFirstPointReadsAsItself()
+        {
+            Assert.Equal(Tuple.Create(10f, 1f), PlotOfData().GetValueForXPosition(71));
+        }
     }
 }

@@ -55,7 +55,7 @@ namespace Ralveto.Controls.Charting
         /// Data values and pixel position of the last mouse readout, updated only while
         /// ShowMouseXYPosition is on.
         /// </summary>
-        private Tuple<float,float> lastMousePositionValues;
+        private Tuple<float,float> lastMousePositionValues = new Tuple<float, float>(0,0);
         private Tuple<int,int> lastMouseCoordinates;
         private bool showMouseXYPosition;
         private bool showVariance;
@@ -409,7 +409,7 @@ namespace Ralveto.Controls.Charting
         /// </summary>
         void DrawXYMousePosition(Graphics gUnit)
         {
-            if (!this.isMouseHover)
+            if (!this.isMouseHover || !this.showMouseXYPosition)
                 return;
 
             // Mouse moves and mouse leave invalidate the whole client area, so this holds whenever
@@ -679,7 +679,7 @@ namespace Ralveto.Controls.Charting
             int insertIndex =
                 Array.BinarySearch(dataPoints.Select(c => Math.Floor(c.X)).ToArray(), x);
 
-            if (insertIndex > 0)
+            if (insertIndex >= 0)
             {
                 var point = this.serie.ElementAtOrDefault(insertIndex);
 
