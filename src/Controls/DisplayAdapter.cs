@@ -474,6 +474,14 @@ namespace Ralveto.Controls
             }
 
             zoom = ZoomState.FitToCanvas;
+
+            if (image == null) {
+                return;
+            }
+
+            UpdateScrollSizeAndPosition();
+
+            Invalidate();
         }
 
         /// <summary>

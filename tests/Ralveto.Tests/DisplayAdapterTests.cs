@@ -88,5 +88,18 @@ namespace Ralveto.Tests
             Assert.Throws<ArgumentException>(() => display.ZoomIn(new Point(60, 0)));
             Assert.Throws<ArgumentException>(() => display.ZoomOut(new Point(0, -1)));
         }
+
+        [Fact]
+        public void FitToCanvasDropsTheScrollSizeOfTheZoom()
+        {
+            var display = new DisplayAdapter { Size = new Size(100, 100) };
+            display.DrawImage(new RawImage(Halves(60, 40, 0, 1023), 10));
+            display.ZoomIn();
+            display.ZoomIn();
+
+            display.FitToCanvas();
+
+            Assert.Equal(Size.Empty, display.AutoScrollMinSize);
+        }
     }
 }
