@@ -228,7 +228,7 @@ namespace Ralveto.Controls
 
             }
 
-            // This loop also covers the header label, whose Tag is null.
+            // This loop also covers the header label, whose Tag is null, so it gets no tooltip.
             foreach (object control in this.Controls) {
 
                 (control as Control).MouseHover += new System.EventHandler(StepsAndProgressPanel_MouseHover);
@@ -243,7 +243,7 @@ namespace Ralveto.Controls
             // A new ToolTip is created on every hover.
             ToolTip toolTip = new ToolTip();
 
-            toolTip.SetToolTip(sender as Control, (sender as Control).Tag.ToString());
+            toolTip.SetToolTip(sender as Control, (sender as Control).Tag?.ToString());
 
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -35,6 +36,16 @@ namespace Ralveto.Tests
             panel.Reset();
             panel.ShowStartTest("B");
             Assert.All(icons, icon => AssertIcon(Resources.step_pending, icon));
+        }
+
+        [Fact]
+        public void HoveringOverTheHeaderThrowsNothing()
+        {
+            var panel = new StepsAndProgressPanel { Size = new Size(400, 80) };
+            panel.Tests = new List<string> { "A", "B" };
+            panel.Draw();
+
+            ControlEvents.Raise(panel.Controls["lblTstheader"], "OnMouseHover", EventArgs.Empty);
         }
     }
 }
