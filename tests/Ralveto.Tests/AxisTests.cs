@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
 using System.Drawing;
 using Ralveto.Controls.Charting;
 using Xunit;
@@ -26,6 +28,16 @@ namespace Ralveto.Tests
             Assert.Equal(new[] { "0.00", "1.00k", "2.00k", "3.00k", "4.00k" }, Labels(0, 4000));
             Assert.Equal(new[] { "-2.00m", "-1.00m", "0.00", "1.00m", "2.00m" }, Labels(-0.002f, 0.002f));
             Assert.Equal(new[] { "0.00", "0.05", "0.10", "0.15", "0.20" }, Labels(0, 0.2f));
+        }
+
+        [Fact]
+        public void TypeDescriptorGivesTheAxisConverter()
+        {
+            var converter = TypeDescriptor.GetConverter(new Axis(0, -1));
+
+            Assert.True(converter.GetPropertiesSupported());
+            var descriptor = (InstanceDescriptor)converter.ConvertTo(new Axis(0, -1), typeof(InstanceDescriptor));
+            Assert.Equal(new object[] { 0f, -1f }, descriptor.Arguments);
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Ralveto.Controls.Charting
     /// <summary>
     /// Represents an axis on a chart that you can draw.
     /// </summary>
+    [TypeConverter(typeof(AxisTypeConverter))]
     public class Axis
     {
 
