@@ -249,7 +249,9 @@ namespace Ralveto.Controls
             var rectToRender = new RectangleF(0, 0, image.Width * WidthFactor, image.Height * HeightFactor);
 
             gUnit.TranslateTransform(AutoScrollPosition.X, AutoScrollPosition.Y);
-            gUnit.DrawImage(image.ConvertToBitmap(), rectToRender);
+            using (Bitmap bitmap = image.ConvertToBitmap()) {
+                gUnit.DrawImage(bitmap, rectToRender);
+            }
         }
 
         /// <summary>
@@ -296,9 +298,10 @@ namespace Ralveto.Controls
                             if (image is ColorImage) {
 
                                 // The indexer takes row, then column. The value is read as
-                                // 0xRRGGBB, and the shifts below pull out each byte.
+                                // 0xRRGGBB, and the shifts below pull out each byte. It has no
+                                // alpha byte, so the colour is made opaque.
                                 int colorValue = image[yCoordiante + y, xCoordiante + x];
-                                Color pixelColor = Color.FromArgb(colorValue);
+                                Color pixelColor = Color.FromArgb(255, Color.FromArgb(colorValue));
 
                                 using (Brush squareAreaBrush = new SolidBrush(pixelColor)) {
                                     gSquareArea.FillRectangle(squareAreaBrush, pixelBoundary);

@@ -26,6 +26,7 @@ namespace Ralveto.Controls
         private int lastElementPadding;
         private int horizontalOffset;
         private int currentTestIndex;
+        private readonly ToolTip toolTip = new ToolTip();
 
         public StepsAndProgressPanel()
         {
@@ -40,8 +41,8 @@ namespace Ralveto.Controls
         }
 
         /// <summary>
-        /// Assigning a new list resets every step to Pending but does not rebuild the icons. Call
-        /// Draw afterwards so that pictures has the same count.
+        /// Assigning a new list resets every step to Pending and the expected step to the first one,
+        /// but does not rebuild the icons. Call Draw afterwards so that pictures has the same count.
         /// </summary>
         public List<string> Tests {
 
@@ -62,6 +63,8 @@ namespace Ralveto.Controls
             set {
 
                 this.testsControl.Clear();
+
+                this.currentTestIndex = 0;
 
                 for (int j = 0; j < value.Count; j++) {
 
@@ -176,7 +179,7 @@ namespace Ralveto.Controls
 
             }            
 
-            using (Pen borderPen = new Pen(new SolidBrush(Color.FromArgb(150, 0, 0, 0)))) {
+            using (Pen borderPen = new Pen(Color.FromArgb(150, 0, 0, 0))) {
 
                 e.Graphics.DrawRectangle(borderPen, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
 
@@ -194,8 +197,17 @@ namespace Ralveto.Controls
         private void DrawIconsAndLabels()
         {
 
-            // Removes the header, icons and labels before building them again, so repeated calls
-            // do not stack controls.
+            // Removes and disposes the header, icons and labels, with the labels' fonts, before
+            // building them again, so repeated calls do not stack controls.
+            foreach (Control control in this.Controls.Cast<Control>().ToList()) {
+
+                if (control is Label)
+                    control.Font.Dispose();
+
+                control.Dispose();
+
+            }
+
             this.Controls.Clear();
 
             this.pictures.Clear();
@@ -240,10 +252,18 @@ namespace Ralveto.Controls
         private void StepsAndProgressPanel_MouseHover(object sender, System.EventArgs e)
         {
 
-            // A new ToolTip is created on every hover.
-            ToolTip toolTip = new ToolTip();
-
+            // One ToolTip serves every hover.
             toolTip.SetToolTip(sender as Control, (sender as Control).Tag?.ToString());
+
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+
+            if (disposing)
+                toolTip.Dispose();
+
+            base.Dispose(disposing);
 
         }
 
@@ -253,12 +273,16 @@ namespace Ralveto.Controls
             if (testsControl.Count == 0)
                 return;
 
-            Pen p = new Pen(Color.LightSlateGray);
-            p.DashStyle = DashStyle.Dot;
+            using (Pen p = new Pen(Color.LightSlateGray))
+            using (Graphics g = this.CreateGraphics()) {
 
-            // Draws through CreateGraphics at y = 38, the vertical middle of the 18 px icons
-            // placed at y = 30.
-            this.CreateGraphics().DrawLine(p, new Point(horizontalOffset, 38), new Point(this.Width + horizontalOffset - lastElementPadding, 38));
+                p.DashStyle = DashStyle.Dot;
+
+                // Draws through CreateGraphics at y = 38, the vertical middle of the 18 px icons
+                // placed at y = 30.
+                g.DrawLine(p, new Point(horizontalOffset, 38), new Point(this.Width + horizontalOffset - lastElementPadding, 38));
+
+            }
 
         }
 

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Ralveto.Imaging
 {
     /// <summary>
-    /// Image whose pixel values are colours, as Color.ToArgb gives them.
+    /// Image whose pixel values are colours as 0xRRGGBB.
     /// </summary>
     public class ColorImage : RawImage
     {
@@ -14,7 +14,7 @@ namespace Ralveto.Imaging
 
         protected override Color ToColor(int value)
         {
-            return Color.FromArgb(value);
+            return Color.FromArgb(255, Color.FromArgb(value));
         }
     }
 }

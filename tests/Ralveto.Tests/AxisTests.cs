@@ -28,6 +28,7 @@ namespace Ralveto.Tests
             Assert.Equal(new[] { "0.00", "1.00k", "2.00k", "3.00k", "4.00k" }, Labels(0, 4000));
             Assert.Equal(new[] { "-2.00m", "-1.00m", "0.00", "1.00m", "2.00m" }, Labels(-0.002f, 0.002f));
             Assert.Equal(new[] { "0.00", "0.05", "0.10", "0.15", "0.20" }, Labels(0, 0.2f));
+            Assert.Equal("0.00", Labels(-0.9f, 0.3f)[3]);
         }
 
         [Fact]

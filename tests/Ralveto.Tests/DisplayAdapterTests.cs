@@ -39,11 +39,18 @@ namespace Ralveto.Tests
                 Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(15, 10).ToArgb());
             }
 
-            display.DrawImage(new ColorImage(Halves(20, 20, Color.Red.ToArgb(), Color.Blue.ToArgb())));
+            display.DrawImage(new ColorImage(Halves(20, 20, 0xFF0000, 0x0000FF)));
             using (var bmp = Render(display))
             {
                 Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(5, 10).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(15, 10).ToArgb());
+            }
+
+            for (int i = 0; i < 4; i++)
+                display.ZoomIn();
+            using (var bmp = Render(display))
+            {
+                Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(3, 3).ToArgb());
             }
         }
 

@@ -95,6 +95,9 @@ namespace Ralveto.Tests
                     Assert.False(ControlEvents.Differ(before, after));
                 }
             }
+
+            plot.ShowMouseXYPosition = true;
+            plot.RenderToBitmap().Dispose();
         }
 
         [Fact]

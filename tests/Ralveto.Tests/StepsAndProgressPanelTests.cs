@@ -39,6 +39,26 @@ namespace Ralveto.Tests
         }
 
         [Fact]
+        public void ANewListReplacesTheOldIconsAndStartsAtItsFirstStep()
+        {
+            var panel = new StepsAndProgressPanel { Size = new Size(400, 80) };
+            panel.Tests = new List<string> { "A", "B" };
+            panel.Draw();
+            panel.ShowStartTest("A");
+            panel.ShowFinishTest("A", true);
+            panel.ShowStartTest("B");
+            panel.ShowFinishTest("B", true);
+            var oldIcon = panel.Controls.OfType<PictureBox>().First();
+
+            panel.Tests = new List<string> { "C", "D" };
+            panel.Draw();
+            panel.ShowStartTest("C");
+
+            Assert.True(oldIcon.IsDisposed);
+            AssertIcon(Resources.step_working, panel.Controls.OfType<PictureBox>().First());
+        }
+
+        [Fact]
         public void HoveringOverTheHeaderThrowsNothing()
         {
             var panel = new StepsAndProgressPanel { Size = new Size(400, 80) };

@@ -126,6 +126,10 @@ namespace Ralveto.Controls.Charting
 
                     float pos = i * lenght / numdivision;
                     float scaleVal = min + (i * grid);
+                    // A tick within a thousandth of a step of zero is float rounding residue, so
+                    // it is taken as zero before the exponent is read from it.
+                    if (Math.Abs(scaleVal) < Math.Abs(grid) / 1000)
+                        scaleVal = 0;
 
                     float powOfTen = Math.Abs(scaleVal);
                     // Rounds the exponent down to a multiple of 3 to pick an SI prefix. Zero uses
@@ -137,7 +141,7 @@ namespace Ralveto.Controls.Charting
                     p /= 3;
                     p *= 3;
 
-                    // Remove JITTER from computation errs in the order of 10e-17 or less
+                    // Remove JITTER left below the third decimal of the prefixed value
                     scaleVal = (float)Math.Round(scaleVal / Math.Pow(10, p), 3);
 
                     // Exponents of -3 or below use the negative prefixes and 3 or above the

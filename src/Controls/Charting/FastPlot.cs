@@ -409,7 +409,8 @@ namespace Ralveto.Controls.Charting
         /// </summary>
         void DrawXYMousePosition(Graphics gUnit)
         {
-            if (!this.isMouseHover || !this.showMouseXYPosition)
+            // No readout is drawn before a mouse move has placed one.
+            if (!this.isMouseHover || !this.showMouseXYPosition || this.lastMouseCoordinates == null)
                 return;
 
             // Mouse moves and mouse leave invalidate the whole client area, so this holds whenever
@@ -425,11 +426,12 @@ namespace Ralveto.Controls.Charting
 
             using(var b = new SolidBrush(this.ForeColor))
             using (var bWhite = new SolidBrush(Color.White))
+            using (var pWhite = new Pen(bWhite, 1))
             {
                 using (StringFormat format = new StringFormat())
                 {
                     gUnit.FillRectangle(bWhite,coordinatesArea);
-                    gUnit.DrawRectangle(new Pen(bWhite,1),coordinatesArea);
+                    gUnit.DrawRectangle(pWhite,coordinatesArea);
 
                     format.LineAlignment = StringAlignment.Near;
                     format.Alignment = StringAlignment.Near;
@@ -750,13 +752,14 @@ namespace Ralveto.Controls.Charting
             yAxis.MaxValue = yMax;
             serie = data;
 
-            using (Region region = new Region(shouldUpdateChart ? (RectangleF)this.ClientRectangle : chartArea))
+            using (Region region = new Region(shouldUpdateChart ? (RectangleF)this.ClientRectangle : chartArea),
+                meanRegion = new Region(this.meanArea), varianceRegion = new Region(this.varianceArea))
             {
                 this.Invalidate(region);
                 // The mean and variance boxes lie above chartArea and must be invalidated
                 // separately.
-                this.Invalidate(new Region(this.meanArea));
-                this.Invalidate(new Region(this.varianceArea));
+                this.Invalidate(meanRegion);
+                this.Invalidate(varianceRegion);
                 // Update paints synchronously, so the new curve is on screen when this returns.
                 this.Update();
             }
@@ -789,6 +792,7 @@ namespace Ralveto.Controls.Charting
                 using (var b = new SolidBrush(this.BackColor))
                 {
                     g.TranslateTransform(-graphPadding, -graphPadding);
+                    g.FillRectangle(b, this.ClientRectangle);
                     this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
                 }
             }
