@@ -66,7 +66,7 @@ namespace Ralveto.Controls.Charting
         #region Constructors
 
         /// <summary>
-        /// Class Contructor.
+        /// Class Constructor.
         /// </summary>
         public FastPlot()
         {
@@ -91,21 +91,21 @@ namespace Ralveto.Controls.Charting
         public override Image BackgroundImage
         {
             get { return null; }
-            set { /* foo: because we don't want to propagate it to chart controls */ }
+            set { /* because we don't want to propagate it to chart controls */ }
         }
 
         [Browsable(false)]
         public override ImageLayout BackgroundImageLayout
         {
             get { return ImageLayout.None; }
-            set { /* foo: because we don't want to propagate it to chart controls */ }
+            set { /* because we don't want to propagate it to chart controls */ }
         }
 
         [Browsable(false)]
         public RightToLeft RightToLeft
         {
             get { return RightToLeft.Inherit; }
-            set { /* foo: because we don't want to propagate it to chart controls */ }
+            set { /* because we don't want to propagate it to chart controls */ }
         }
         #endregion
 
@@ -367,7 +367,7 @@ namespace Ralveto.Controls.Charting
 
                     if (showMean)
                     {
-                        gUnit.DrawString($"Mean Y: {@mean:0.000}", this.Font, b, meanArea, format);
+                        gUnit.DrawString($"Mean Y: {mean:0.000}", this.Font, b, meanArea, format);
                     }
                     else
                     {
@@ -436,9 +436,7 @@ namespace Ralveto.Controls.Charting
                     format.LineAlignment = StringAlignment.Near;
                     format.Alignment = StringAlignment.Near;
 
-                    RectangleF coordinatesAreaF = new RectangleF(coordinatesArea.X, coordinatesArea.Y,
-                        coordinatesArea.Width,coordinatesArea.Height);
-                    gUnit.DrawString(xYPosition, this.Font, b, coordinatesAreaF, format);
+                    gUnit.DrawString(xYPosition, this.Font, b, coordinatesArea, format);
                 }
             }
         }
@@ -464,10 +462,8 @@ namespace Ralveto.Controls.Charting
 
                 using (GraphicsPath gp = new GraphicsPath())
                 {
-                    using (Brush b = new LinearGradientBrush(chartArea, Color.FromArgb(100, 0, 255, 0), Color.Transparent, LinearGradientMode.Vertical))
+                    using (LinearGradientBrush b = new LinearGradientBrush(chartArea, Color.FromArgb(100, 0, 255, 0), Color.Transparent, LinearGradientMode.Vertical))
                     {
-
-                        LinearGradientBrush brush = b as LinearGradientBrush;
 
                         var gradientVerticalColorBlend = new ColorBlend();
                         gradientVerticalColorBlend.Colors = new[] { Color.FromArgb(80, 255, 0, 0), Color.FromArgb(60, 255, 255, 0), Color.FromArgb(50, 0, 255, 0), Color.Transparent };
@@ -475,7 +471,7 @@ namespace Ralveto.Controls.Charting
                         // transparent at the bottom; positions are fractions of the chartArea
                         // height.
                         gradientVerticalColorBlend.Positions = new[] { 0, 0.15f, 0.40f, 1.0f };
-                        brush.InterpolationColors = gradientVerticalColorBlend;
+                        b.InterpolationColors = gradientVerticalColorBlend;
 
                         var allPoints = points.ToArray();
 
@@ -685,11 +681,7 @@ namespace Ralveto.Controls.Charting
             {
                 var point = this.serie.ElementAtOrDefault(insertIndex);
 
-                var xPosition = point.X;
-
-                var value = point.Y;
-
-                return new Tuple<float, float>(xPosition, value);
+                return new Tuple<float, float>(point.X, point.Y);
             }
 
             return new Tuple<float, float>(0,0);
@@ -741,10 +733,10 @@ namespace Ralveto.Controls.Charting
 
             // Changed ranges make the border labels stale, so the whole client area is repainted;
             // otherwise only the plot area is.
-            var boolXMinMax = (xAxis.MinValue != xMin || xAxis.MaxValue != xMax);
-            var boolYMinMax = (yAxis.MinValue != yMin || yAxis.MaxValue != yMax);
+            var xRangeChanged = (xAxis.MinValue != xMin || xAxis.MaxValue != xMax);
+            var yRangeChanged = (yAxis.MinValue != yMin || yAxis.MaxValue != yMax);
 
-            var shouldUpdateChart = boolXMinMax || boolYMinMax;
+            var shouldUpdateChart = xRangeChanged || yRangeChanged;
 
             xAxis.MinValue = xMin;
             xAxis.MaxValue = xMax;
@@ -752,7 +744,7 @@ namespace Ralveto.Controls.Charting
             yAxis.MaxValue = yMax;
             serie = data;
 
-            using (Region region = new Region(shouldUpdateChart ? (RectangleF)this.ClientRectangle : chartArea),
+            using (Region region = new Region(shouldUpdateChart ? this.ClientRectangle : chartArea),
                 meanRegion = new Region(this.meanArea), varianceRegion = new Region(this.varianceArea))
             {
                 this.Invalidate(region);
@@ -806,8 +798,8 @@ namespace Ralveto.Controls.Charting
         /// </summary>
         private double GetVariance()
         {
-            double sigma1 = 0;
-            double sigma2 = 0;
+            double meanOfSquares = 0;
+            double mean = 0;
 
             var values = this.serie.Select(c => c.Y).ToArray();
 
@@ -815,11 +807,11 @@ namespace Ralveto.Controls.Charting
 
             for (var i = 0; i < values.Length; i++)
             {
-                sigma1 += Math.Pow(values[i], 2) /count;
-                sigma2 += values[i] / count;
+                meanOfSquares += Math.Pow(values[i], 2) /count;
+                mean += values[i] / count;
             }
             
-            var variance = (sigma1 - sigma2 * sigma2)*((double)count/(count-1));
+            var variance = (meanOfSquares - mean * mean)*((double)count/(count-1));
 
             return variance;
         }
