@@ -111,9 +111,9 @@ namespace Ralveto.Controls.Charting
         /// Draws the axis line along the direction cosines, then raises OnGridPainting once per
         /// tick, from min through max inclusive.
         /// </summary>
-        internal void Render(Graphics gUnit, PointF origin, float lenght)
+        internal void Render(Graphics gUnit, PointF origin, float length)
         {
-            PointF end = new PointF(origin.X + (xDirCosine * lenght), origin.Y + (yDirCosine * lenght));
+            PointF end = new PointF(origin.X + (xDirCosine * length), origin.Y + (yDirCosine * length));
 
             using (Brush textBrush = new SolidBrush(foreClr))
             using (Pen pen = new Pen(foreClr)) {
@@ -124,7 +124,7 @@ namespace Ralveto.Controls.Charting
                     // The two end ticks are solid and the inner ones dashed.
                     pen.DashStyle = (i % numdivision == 0) ? DashStyle.Solid : DashStyle.Dash;
 
-                    float pos = i * lenght / numdivision;
+                    float pos = i * length / numdivision;
                     float scaleVal = min + (i * grid);
                     // A tick within a thousandth of a step of zero is float rounding residue, so
                     // it is taken as zero before the exponent is read from it.

@@ -11,7 +11,7 @@ namespace Ralveto.Controls.Charting
     /// </summary>
     internal class AxisTypeConverter : ExpandableObjectConverter
     {
-        #region COVERSION TO
+        #region CONVERSION TO
 
         /// <summary>
         /// Advertising InstanceDescriptor lets the Windows Forms designer serialize an Axis as a
