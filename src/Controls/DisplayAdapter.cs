@@ -143,11 +143,11 @@ namespace Ralveto.Controls
                         return 1.0f;
                     }
 
-                    float aspectRatioSquare = (float)ClientRectangle.Width / (float)ClientRectangle.Height;
-                    float aspectRatioImage = (float)image.Width / (float)image.Height;
+                    float aspectRatioSquare = (float)ClientRectangle.Width / ClientRectangle.Height;
+                    float aspectRatioImage = (float)image.Width / image.Height;
 
                     // A wider image is limited by the width, and a taller one by the height.
-                    return (aspectRatioImage > aspectRatioSquare) ? ((float)ClientRectangle.Width / (float)image.Width) : (ClientRectangle.Height * aspectRatioImage / image.Width);
+                    return (aspectRatioImage > aspectRatioSquare) ? ((float)ClientRectangle.Width / image.Width) : (ClientRectangle.Height * aspectRatioImage / image.Width);
                 
                 case ZoomState.OnePixelPerInch:                    
                     return dpiX;
@@ -174,11 +174,11 @@ namespace Ralveto.Controls
                         return 1.0f;
                     }
 
-                    float aspectRatioSquare = (float)ClientRectangle.Width / (float)ClientRectangle.Height;
-                    float aspectRatioImage = (float)image.Width / (float)image.Height;
+                    float aspectRatioSquare = (float)ClientRectangle.Width / ClientRectangle.Height;
+                    float aspectRatioImage = (float)image.Width / image.Height;
 
                     // Matches WidthFactor so that both axes scale by the same amount.
-                    return (aspectRatioImage > aspectRatioSquare) ? (ClientRectangle.Width / aspectRatioImage / image.Height) : ((float)ClientRectangle.Height / (float)image.Height);
+                    return (aspectRatioImage > aspectRatioSquare) ? (ClientRectangle.Width / aspectRatioImage / image.Height) : ((float)ClientRectangle.Height / image.Height);
                 
                 case ZoomState.OnePixelPerInch:                    
                     return dpiY;
@@ -271,8 +271,8 @@ namespace Ralveto.Controls
                     int xSquares = (Width / dpiX) + 2;
                     int ySquares = (Height / dpiY) + 2;
 
-                    int xCoordiante = HorizontalScroll.Value / dpiX;
-                    int yCoordiante = VerticalScroll.Value / dpiY;
+                    int xCoordinate = HorizontalScroll.Value / dpiX;
+                    int yCoordinate = VerticalScroll.Value / dpiY;
 
                     // The remainder shifts the first square left or up by the part already
                     // scrolled past it.
@@ -282,13 +282,13 @@ namespace Ralveto.Controls
                     for (int x = 0; x < xSquares; ++x) {
 
                         // Stops at the image edge so the indexer is not read out of range.
-                        if (xCoordiante + x >= image.Width) {
+                        if (xCoordinate + x >= image.Width) {
                             break;
                         }
 
                         for (int y = 0; y < ySquares; ++y) {
 
-                            if (yCoordiante + y >= image.Height) {
+                            if (yCoordinate + y >= image.Height) {
                                 break;
                             }
 
@@ -300,7 +300,7 @@ namespace Ralveto.Controls
                                 // The indexer takes row, then column. The value is read as
                                 // 0xRRGGBB, and the shifts below pull out each byte. It has no
                                 // alpha byte, so the colour is made opaque.
-                                int colorValue = image[yCoordiante + y, xCoordiante + x];
+                                int colorValue = image[yCoordinate + y, xCoordinate + x];
                                 Color pixelColor = Color.FromArgb(255, Color.FromArgb(colorValue));
 
                                 using (Brush squareAreaBrush = new SolidBrush(pixelColor)) {
@@ -308,8 +308,8 @@ namespace Ralveto.Controls
                                 }
 
                                 string pixeltxt = string.Format(inHexFormat ? "[{0}, {1}]\nR: 0x{2:X2}\nG: 0x{3:X2}\nB: 0x{4:X2}" : "[{0}, {1}]\nR: {2:D3}\nG: {3:D3}\nB: {4:D3}",
-                                        yCoordiante + y,
-                                        xCoordiante + x,
+                                        yCoordinate + y,
+                                        xCoordinate + x,
                                         (byte)(colorValue >> 16),
                                         (byte)(colorValue >> 8),
                                         (byte)(colorValue));
@@ -333,7 +333,7 @@ namespace Ralveto.Controls
                                 // Scales the raw value to 0-255 using the bit depth. With 10 bits,
                                 // 1023 × 255 / 1023 = 255. Multiplying first keeps the precision
                                 // of integer division.
-                                int pixelValue = image[yCoordiante + y, xCoordiante + x] * 255;
+                                int pixelValue = image[yCoordinate + y, xCoordinate + x] * 255;
                                 pixelValue /= ((1 << image.BitsPerPixel) - 1);
 
                                 Brush brush = new SolidBrush(Color.FromArgb(pixelValue, pixelValue, pixelValue));
@@ -351,7 +351,7 @@ namespace Ralveto.Controls
                                 gSquareArea.DrawRectangle(pen, pixelBoundary);
 
                                 // The text shows the raw value, not the scaled grey level.
-                                string pixeltxt = string.Format(inHexFormat ? "[{0}, {1}]\n 0x{2:X4}" : "[{0}, {1}]\n {2:D2}", yCoordiante + y, xCoordiante + x, image[yCoordiante + y, xCoordiante + x]);
+                                string pixeltxt = string.Format(inHexFormat ? "[{0}, {1}]\n 0x{2:X4}" : "[{0}, {1}]\n {2:D2}", yCoordinate + y, xCoordinate + x, image[yCoordinate + y, xCoordinate + x]);
 
                                 gSquareArea.DrawString(pixeltxt, this.Font, pen.Brush, pixelBoundary, pixelText);
                             }
