@@ -241,9 +241,9 @@ namespace Ralveto.Controls
             }
 
             // This loop also covers the header label, whose Tag is null, so it gets no tooltip.
-            foreach (object control in this.Controls) {
+            foreach (Control control in this.Controls) {
 
-                (control as Control).MouseHover += new System.EventHandler(StepsAndProgressPanel_MouseHover);
+                control.MouseHover += StepsAndProgressPanel_MouseHover;
 
             }
 
